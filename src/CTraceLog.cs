@@ -41,6 +41,7 @@ namespace LANTAVIA.Libraries.EventLog
 		{
 			string text;
 			text = string.Format(format, args);
+			System.Diagnostics.Trace.TraceInformation(text);
 		}
 		
 		public  static void TraceDebugCC(IEventLog eventLog, string format, params Object[] args)
@@ -60,6 +61,7 @@ namespace LANTAVIA.Libraries.EventLog
 		{
 			string text;
 			text = string.Format(format, args);
+			System.Diagnostics.Trace.TraceWarning(text);
 		}
 
 		public static void TraceErrorCC(IEventLog eventLog, string format, params Object[] args)
@@ -73,6 +75,7 @@ namespace LANTAVIA.Libraries.EventLog
 		{
 			string text;
 			text = string.Format(format, args);
+			System.Diagnostics.Trace.TraceError(text);
 		}
 		
 		public static void TraceErrorExceptionCC(IEventLog eventLog, Exception ex)
@@ -84,6 +87,7 @@ namespace LANTAVIA.Libraries.EventLog
 
 		public static void TraceErrorException(Exception ex)
 		{
+			System.Diagnostics.Trace.TraceError(ExceptionDescription(ex, string.Empty));
 		}
 		
 	}
