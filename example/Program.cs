@@ -18,6 +18,11 @@ namespace LANTAVIA.Libraries.EventLog.Example
 		{
 			IEventLog eventLog = new CConsoleEventLog();
 			Trace.Listeners.Add(new ConsoleTraceListener());
+			if (args.Length == 0)
+			{
+				Console.WriteLine("Usage: Example <format> [args...]");
+				return;
+			}
 			string format = args[0];
 			object[] formatArgs = args[1..];
 			try
