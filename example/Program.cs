@@ -16,13 +16,13 @@ namespace LANTAVIA.Libraries.EventLog.Example
 	{
 		public static void Main(string[] args)
 		{
-			IEventLog eventLog = new CConsoleEventLog();
-			Trace.Listeners.Add(new ConsoleTraceListener());
 			if (args.Length == 0)
 			{
 				Console.WriteLine("Usage: Example <format> [args...]");
 				return;
 			}
+			IEventLog eventLog = new CConsoleEventLog();
+			Trace.Listeners.Add(new ConsoleTraceListener());
 			string format = args[0];
 			object[] formatArgs = args[1..];
 			try
