@@ -39,9 +39,7 @@ namespace LANTAVIA.Libraries.EventLog
 
 		public static void Trace(string format, params Object[] args)
 		{
-			string text;
-			text = string.Format(format, args);
-			System.Diagnostics.Trace.TraceInformation(text);
+			System.Diagnostics.Trace.TraceInformation(string.Format(format, args));
 		}
 		
 		public  static void TraceDebugCC(IEventLog eventLog, string format, params Object[] args)
@@ -59,9 +57,7 @@ namespace LANTAVIA.Libraries.EventLog
 
 		public static void TraceWarning(string format, params Object[] args)
 		{
-			string text;
-			text = string.Format(format, args);
-			System.Diagnostics.Trace.TraceWarning(text);
+			System.Diagnostics.Trace.TraceWarning(string.Format(format, args));
 		}
 
 		public static void TraceErrorCC(IEventLog eventLog, string format, params Object[] args)
@@ -73,9 +69,7 @@ namespace LANTAVIA.Libraries.EventLog
 
 		public static void TraceError(string format, params Object[] args)
 		{
-			string text;
-			text = string.Format(format, args);
-			System.Diagnostics.Trace.TraceError(text);
+			System.Diagnostics.Trace.TraceError(string.Format(format, args));
 		}
 		
 		public static void TraceErrorExceptionCC(IEventLog eventLog, Exception ex)
